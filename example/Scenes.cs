@@ -17,7 +17,7 @@ public static class Scenes{
             dropdown.AddComponent<Dropdown>();
             var changer = dropdown.AddComponent<SkyboxChanger>();
             changer.Skyboxes = new[] { new Material { name = "Sky1" }, new Material { name = "Sky2" }, new Material { name = "Sky3" } };
-            dropdown.AddComponent<SkyboxRotator>().RotationPerSecond = 1;
+            dropdown.AddComponent<SkyboxRotator>().RotationPerSecond = 2;
             // The scene's lighting settings start with the first skybox.
             RenderSettings.skybox = changer.Skyboxes[0];
         };
