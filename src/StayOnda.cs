@@ -4,8 +4,7 @@ public class StayOnda : MonoBehaviour{
 
     private void Start(){
 
-        ParticleSystem ps = GetComponent<ParticleSystem>();
-        var main = ps.main;
+        var main = GetComponent<ParticleSystem>().main;
 
         // Alpha is clamped to 1 for Color, so 255 means fully opaque.
         main.startColor = new Color(Random.value, Random.value, Random.value, 255);
